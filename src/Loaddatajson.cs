@@ -1,0 +1,84 @@
+using UnityEngine;
+using System.Collections;
+using System;
+using UnityEngine.UI;
+using System.Collections.Generic;
+using Alledor.MiniJSONlordavio;
+
+public class Loaddatajson : MonoBehaviour {
+	string _getdata;
+
+	public List<object> socorelist;
+	public GameObject showads;
+
+	string jsondata;
+	string urlimg;
+	string urlicon;
+	int valuechek;
+	List<Listgame> Listlinkgame = new List<Listgame>();
+
+	void Start() {
+		StartCoroutine(checkInternetConnection());
+	}
+
+	public void ShowGameADS() {
+		int i = UnityEngine.Random.Range(0, valuechek);
+		showads.transform.Find("name").gameObject.GetComponent<Text>().text = Listlinkgame[i].Name;
+		urlimg = Listlinkgame[i].Link;
+		urlicon = Listlinkgame[i].Linkimg;
+		StartCoroutine(Getimage());
+	
+	}
+	IEnumerator checkInternetConnection(){                                           
+		WWW www = new WWW("http://google.com");
+		yield return www;
+		if (www.error != null) {
+			showads.SetActive(false);
+		}else{
+			showads.SetActive(true);
+			StartCoroutine(Check());
+		}
+	}
+	public void ClicAds() {
+		Application.OpenURL(urlimg);
+	}
+	IEnumerator Getimage() {
+		WWW www = new WWW(urlicon);    
+		yield return www;
+	}
+	void LoadJson() {
+		Listlinkgame.Clear();
+		var txtAsset = (TextAsset)Resources.Load("jsondata") as TextAsset;
+
+		_getdata = jsondata;
+
+		Dictionary<string, object> data = Json.Deserialize(_getdata) as Dictionary<string, object>;
+		Dictionary<string, object> ImageList = (Dictionary<string, object>)data["moregame"];
+		Dictionary<string, object> Amount = (Dictionary<string, object>)data["amount"];
+		Dictionary<string, object> item1 = (Dictionary<string, object>)ImageList["1"];
+		valuechek = int.Parse(Amount["number"].ToString())  ;
+
+		for ( int i = 1; i <= valuechek; i++)
+		{
+			
+			Dictionary<string, object> dataexsept = (Dictionary<string, object>)ImageList[i.ToString()];
+			Listgame Player = new Listgame(dataexsept["name"].ToString(), dataexsept["link"].ToString(), dataexsept["icon"].ToString());
+			Listlinkgame.Add(Player);
+		}
+		Invoke("ShowGameADS", 1f);
+	}
+	IEnumerator Check() {
+     WWW w = new WWW("http://203.0.113.10/moregame.txt");
+     yield return w;
+     if (w.error == null)
+     {
+			jsondata = w.text;
+			Debug.Log("Found ... ==>" + w.text + "<==");
+        LoadJson();
+     }
+     else
+     {
+        Debug.Log("Error .. " + w.error);
+     }
+   }
+}
