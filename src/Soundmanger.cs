@@ -55,7 +55,9 @@ public class Soundmanger : MonoBehaviour {
 	public IEnumerator SoundBullet(int _valueget){
 		lissound[_valueget].SetActive(true);
 
-		lissound[_valueget].GetComponent<AudioSource>().Play();
+		if(_pnensound){
+			lissound[_valueget].GetComponent<AudioSource>().Play();
+		}
 		yield return new WaitForSeconds(1f);
 		lissound[_valueget].SetActive(false);
 	}

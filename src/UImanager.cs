@@ -89,7 +89,6 @@ public class UImanager : MonoBehaviour
 	/// number held in texlv.
 	/// </summary>
 	public void voidNecklv(){
-		GoogleMobileAdsDemoScript.instance.ShowBanner();
 		Invoke("Hide",4);
 		if(select+1>PlayerPrefs.GetInt("dataopenlv")){
 			   PlayerPrefs.SetInt("dataopenlv",select+1);
@@ -103,6 +102,7 @@ public class UImanager : MonoBehaviour
 		texlv.text=a.ToString();
 		
 		PlayMenu(texlv);
+		GoogleMobileAdsDemoScript.instance.ShowBanner();
 	}
 
 
@@ -248,6 +248,10 @@ public class UImanager : MonoBehaviour
 			_showwinlv.transform.GetChild(0).GetChild(3).GetChild(1).GetComponent<Image>().enabled=true;
 			_showwinlv.transform.GetChild(0).GetChild(3).GetChild(2).GetComponent<Image>().enabled=true;
 			GetComponent<Animator>().SetInteger("star",Playermuving.GetStarlv);
+			if(Playermuving.GetStarlv>PlayerPrefs.GetInt("starlv"+select.ToString())){
+				PlayerPrefs.SetInt("starlv"+select.ToString(),Playermuving.GetStarlv);
+				PlayerPrefs.Save();
+			}
 		}else{
 			Showitemmanager.instance.Deleteallitem();
 			_showwinlv.transform.GetChild(0).GetChild(3).GetChild(0).GetComponent<Image>().enabled=false;

@@ -8,7 +8,7 @@ public class managercamera : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-	
+		EnableCamera();
 	}
 	
 	void EnableCamera(){
