@@ -306,12 +306,7 @@ public class JobTests
 		Assert.True(On("Canvas/moregames/panel"));
 		var name = Text("Canvas/moregames/panel/name");
 		Assert.Contains(name, new[] { "Rally", "Chess" });
-		var said = new StringWriter();
-		var was = Console.Out;
-		Console.SetOut(said);
-		Run("click Canvas/moregames ClicAds");
-		Console.SetOut(was);
-		Assert.Equal("open http://127.0.0.1/" + name.ToLower(), said.ToString().Trim());
+		Assert.Equal("open http://127.0.0.1/" + name.ToLower(), Said("click Canvas/moregames ClicAds"));
 	}
 
 	/// <summary>Answers the connection check and the game list, as a proxy on this machine.</summary>
@@ -364,6 +359,7 @@ public class JobTests
 		Run("wait 0.2");
 		Assert.Equal(new Vector3(1, 1, 1), button.localScale);
 		Assert.Equal(1, Plays("Main Camera/sound11"));
+		Assert.Equal("open http://127.0.0.1/rate", Said("click Canvas/input OpenRating http://127.0.0.1/rate"));
 	}
 
 	[Fact]

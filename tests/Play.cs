@@ -26,6 +26,17 @@ public static class Play
 		foreach (var line in lines) Host.Run(line);
 	}
 
+	/// <summary>What the host prints while it runs the lines.</summary>
+	public static string Said(params string[] lines)
+	{
+		var said = new StringWriter();
+		var was = System.Console.Out;
+		System.Console.SetOut(said);
+		try { Run(lines); }
+		finally { System.Console.SetOut(was); }
+		return said.ToString().Trim();
+	}
+
 	public static void Wait(float seconds) => Host.Wait(seconds);
 
 	/// <summary>Steps frames until the condition holds, for a minute of game time at most.</summary>
