@@ -205,7 +205,7 @@ namespace UnityEngine
 			map[original.transform] = g.transform;
 			if (parent != null) g.transform.SetParent(parent);
 			g.transform.localPosition = original.transform.localPosition;
-			g.transform.rotation = original.transform.rotation;
+			g.transform.eulerAngles = original.transform.eulerAngles;
 			g.transform.localScale = original.transform.localScale;
 			foreach (var c in original.comps.Where(c => !(c is Transform)))
 			{
