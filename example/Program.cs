@@ -13,6 +13,11 @@ public static class Host
 {
 	public static bool quit;
 
+	static Host()
+	{
+		Application.quitting += () => quit = true;
+	}
+
 	public static void Main(string[] args)
 	{
 		if (Environment.GetEnvironmentVariable("http_proxy") == null)
@@ -27,7 +32,6 @@ public static class Host
 	{
 		PlayerPrefs.path = prefs;
 		Screen.SetResolution(1920, 1080, true);
-		Application.quitting += () => quit = true;
 		Time.timeScale = 1;
 		Engine.build = Scene.Build;
 		Engine.Load();

@@ -333,7 +333,6 @@ namespace UnityEngine
 		public Vector3 localScale = new Vector3(1, 1, 1);
 
 		public Transform parent => up;
-		public int childCount => children.Count;
 		public int GetChildCount() => children.Count;
 		public Transform GetChild(int index) => children[index];
 		public Transform Find(string n) => children.FirstOrDefault(c => c.name == n);
