@@ -42,34 +42,41 @@ public static class Host
 	{
 		var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		if (words.Length == 0) return;
-		switch (words[0])
+		string Word(int i, string what) => i < words.Length ? words[i] : throw new ArgumentException(words[0] + ": missing " + what);
+		try
 		{
-			case "key":
-				Hold(Key(words[1]), 0);
-				break;
-			case "hold":
-				Hold(Key(words[1]), Number(words[2]));
-				break;
-			case "click":
-				Click(Engine.Find(words[1]), words[2], words.Length > 3 ? words[3] : null);
-				break;
-			case "wait":
-				Wait(Number(words[1]));
-				break;
-			case "show":
-				Show(Engine.Find(words[1]).transform, "");
-				break;
-			case "quit":
-				quit = true;
-				break;
-			default:
-				Console.WriteLine("unknown command: " + line);
-				break;
+			switch (words[0])
+			{
+				case "key":
+					Hold(Key(Word(1, "key")), 0);
+					break;
+				case "hold":
+					Hold(Key(Word(1, "key")), Number(Word(2, "seconds")));
+					break;
+				case "click":
+					Click(Find(Word(1, "path")), Word(2, "method"), words.Length > 3 ? words[3] : null);
+					break;
+				case "wait":
+					Wait(Number(Word(1, "seconds")));
+					break;
+				case "show":
+					Word(1, "path");
+					Show(Find(string.Join(" ", words.Skip(1))).transform, "");
+					break;
+				case "quit":
+					quit = true;
+					break;
+				default:
+					Console.WriteLine("unknown command: " + line);
+					break;
+			}
 		}
+		catch (ArgumentException e) { Console.WriteLine(e.Message); }
 	}
 
-	static KeyCode Key(string name) => Enum.Parse<KeyCode>(name);
-	static float Number(string word) => float.Parse(word, CultureInfo.InvariantCulture);
+	static KeyCode Key(string name) => Enum.TryParse(name, out KeyCode key) && Enum.IsDefined(key) ? key : throw new ArgumentException("no key " + name);
+	static float Number(string word) => float.TryParse(word, NumberStyles.Float, CultureInfo.InvariantCulture, out float n) ? n : throw new ArgumentException("not a number: " + word);
+	static GameObject Find(string path) => Engine.Find(path) ?? throw new ArgumentException("no object " + path);
 
 	/// <summary>Steps as many frames as that much game time takes.</summary>
 	public static void Wait(float seconds)
@@ -104,10 +111,11 @@ public static class Host
 	static object Argument(Type type, string arg)
 	{
 		if (type == typeof(string)) return arg;
+		if (arg == null) throw new ArgumentException("missing argument: " + type.Name);
 		if (type == typeof(int)) return (int)Number(arg);
 		if (type == typeof(float)) return Number(arg);
 		if (type == typeof(bool)) return Number(arg) != 0;
-		var g = Engine.Find(arg);
+		var g = Find(arg);
 		return type == typeof(GameObject) ? g : (object)g.GetComponent(type);
 	}
 

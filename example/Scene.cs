@@ -92,20 +92,21 @@ public static class Scene
 		escape.AddComponent<EscapeEvent>().panelshowexit = Make("exitpanel", escape);
 		escape.transform.GetChild(0).gameObject.SetActive(false);
 		var more = Make("moregames", canvas);
-		more.AddComponent<Loaddatajson>().showads = Make("panel", more);
+		var panel = more.AddComponent<Loaddatajson>().showads = Make("panel", more);
 		Label("name", more.transform.GetChild(0).gameObject);
 		Make("input", canvas).AddComponent<UImanagerinput>();
 		Make("ads", canvas).AddComponent<GoogleMobileAdsDemoScript>();
 
-		BuildField();
+		BuildField(panel);
 		BuildPlayer(ui);
 	}
 
-	static void BuildField()
+	static void BuildField(GameObject moregames)
 	{
 		var field = Make("ManaGer");
 		field.transform.eulerAngles = new Vector3(0, 180, 0);
 		var manager = field.AddComponent<ManaGer>();
+		manager.showads = moregames;
 		field.AddComponent<Loaddatalv>();
 		for (int i = 0; i < 3; i++) manager._creareemty.Add(Make("spawn" + (i + 1), field, new Vector3(0.12f + 2.88f * i, 0.12f, 6)).transform);
 		var enemies = new[] { Enemy("emty1"), Enemy("emty2"), Enemy("emty3"), Enemy("emty4") };

@@ -617,7 +617,6 @@ public class Playermuving : MonoBehaviour {
             if (other.gameObject.tag == "item_star")
             {
                 PlaysoundItem();
-                Showitemmanager.instance.Getitem("star", 1);
                 ManaGer.Instance.listgameitem.Remove(other.gameObject);
                         // Stars cap at 3, which is also the firing threshold in GetBullet.
                         if (_star <3)
@@ -625,6 +624,7 @@ public class Playermuving : MonoBehaviour {
                             _star++;
                             StartCoroutine(DelayStarGeAnimation());
                         }
+                Showitemmanager.instance.Getitem("star", 1);
                         Destroy(other.gameObject);
                 Canvatword.Instance.ShowGame(other.transform, 500);
 

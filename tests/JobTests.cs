@@ -126,6 +126,7 @@ public class JobTests
 		Assert.True(Find("Canvas/items/add/timer").GetComponent<Image>().enabled);
 		Pick("item_star");
 		Assert.Equal(1, Playermuving._star);
+		Assert.Equal("1", Text("Canvas/items/star/count"));
 		Assert.True(Find("Canvas/items/star/timer").GetComponent<Image>().enabled);
 		Pick("item_undying");
 		Assert.True(Playermuving.Instance._neverdie && On("Player/undying"));
