@@ -20,7 +20,7 @@ public class EscapeEvent : MonoBehaviour {
 		_onstyke = StyleStay.onmanmenu;
 	}
    void Update(){
-   		if(Input.GetKeyDown(KeyCode.A)){
+   		if(Input.GetKeyDown(KeyCode.Escape)){
       		GetStyleAction(_onstyke);
    		}
    }

@@ -262,9 +262,11 @@ public class ManaGer : MonoBehaviour {
 			yield return new WaitForSeconds(0.2f);
 			if(i%2 == 0) {
 				_bosinsceen.transform.Find("wall").gameObject.SetActive(true);
+				_bosinsceen.transform.Find("iron").gameObject.SetActive(false);
 			}
 			else {
-				_bosinsceen.transform.Find("iron").gameObject.SetActive(false);
+				_bosinsceen.transform.Find("wall").gameObject.SetActive(false);
+				_bosinsceen.transform.Find("iron").gameObject.SetActive(true);
 			}
 		}
 		_bosinsceen.transform.Find("wall").gameObject.SetActive(false);
@@ -279,9 +281,11 @@ public class ManaGer : MonoBehaviour {
 			yield return new WaitForSeconds(0.2f);
 			if(i%2 == 0) {
 				_bosinsceen.transform.Find("wall").gameObject.SetActive(true);
+				_bosinsceen.transform.Find("iron").gameObject.SetActive(false);
 			}
 			else {
-				_bosinsceen.transform.Find("iron").gameObject.SetActive(false);
+				_bosinsceen.transform.Find("wall").gameObject.SetActive(false);
+				_bosinsceen.transform.Find("iron").gameObject.SetActive(true);
 			}
 		}
 		bosst = false;

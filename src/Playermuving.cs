@@ -262,10 +262,10 @@ public class Playermuving : MonoBehaviour {
                 }
                 ischeck = false;
 
-                // The yaw read back from eulerAngles is 0 to 360, so 270 is folded to -90 to match
-                // the left case; any yaw that truncates to another value leaves the direction
-                // unchanged.
-                int gy = (int)transform.Find("play3D").gameObject.transform.eulerAngles.y;
+                // The yaw read back from eulerAngles is 0 to 360 and may lie a hair off a whole
+                // degree, so it is rounded and 360 folded to 0; 270 is folded to -90 to match the
+                // left case.
+                int gy = (int)Mathf.Round(transform.Find("play3D").gameObject.transform.eulerAngles.y) % 360;
                 if (gy == 270)
                 {
                     gy = -90;
@@ -609,7 +609,8 @@ public class Playermuving : MonoBehaviour {
                 Showitemmanager.instance.Getitem("upbost", 60);
                 ManaGer.Instance.listgameitem.Remove(other.gameObject);
                 PlaysoundItem();
-                ManaGer.Instance.StartCoroutine(ManaGer.Instance.Delayshowboss());
+                ManaGer.Instance.StopCoroutine("Delayshowboss");
+                ManaGer.Instance.StartCoroutine("Delayshowboss");
                 Destroy(other.gameObject);
                 Canvatword.Instance.ShowGame(other.transform, 500);
             }

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 public class Showitemmanager : MonoBehaviour {
 	public GameObject getiyem;
 	public static Showitemmanager instance;
-	bool get = true;
+	Dictionary<string,bool> get = new Dictionary<string,bool>{{"time",true},{"upbost",true},{"bv",true}};
 	void Start () {
 		instance = this;
 	}
@@ -24,18 +24,18 @@ public class Showitemmanager : MonoBehaviour {
 	   						ManaGer._itemFreeze = true;
 	   						yield return new WaitForSeconds(time/100);
 	   						getiyem.transform.Find(item).GetChild(0).gameObject.GetComponent<Image>().fillAmount -= 0.01f;
-	   						if(get == false) {
-	    							get = true;
+	   						if(get[item] == false) {
+	    							get[item] = true;
 	    							ManaGer._itemFreeze = false;
 	    							StartCoroutine(Delay(item,time));
-	    							break;
+	    							yield break;
 	   						}
 	   					}
 	   					ManaGer._itemFreeze = false;
 	   					getiyem.transform.Find(item).GetChild(0).gameObject.GetComponent<Image>().enabled = false;
 	   				}
 	   				else {
-	   					get = false;
+	   					get[item] = false;
 	   				}
    					break;
    				case "add":
@@ -65,17 +65,17 @@ public class Showitemmanager : MonoBehaviour {
 	   						getiyem.transform.Find(item).GetChild(0).gameObject.GetComponent<Image>().enabled = true;
 	   						yield return new WaitForSeconds(time/100);
 	   						getiyem.transform.Find(item).GetChild(0).gameObject.GetComponent<Image>().fillAmount -= 0.01f;
-	   						if(get == false) {
-	    							get = true;
+	   						if(get[item] == false) {
+	    							get[item] = true;
 	    							ManaGer.Instance.bosst = false;
 	    							StartCoroutine(Delay(item,time));
-	    							break;
+	    							yield break;
 	   						}
 	   					}
 	   					getiyem.transform.Find(item).GetChild(0).gameObject.GetComponent<Image>().enabled = false;
 	   				}
 	   				else {
-	   					get = false;
+	   					get[item] = false;
 	   				}
 	   				break;
 				case "bv":
@@ -87,12 +87,12 @@ public class Showitemmanager : MonoBehaviour {
 	   						Playermuving.Instance.GetItemNevedie(true);
 	   						yield return new WaitForSeconds(time/100);
 	   						getiyem.transform.Find(item).GetChild(0).gameObject.GetComponent<Image>().fillAmount -= 0.01f;
-	   						if(get == false) {
-	    							get = true;
+	   						if(get[item] == false) {
+	    							get[item] = true;
 	    							Playermuving.Instance._neverdie = false;
 	    							Playermuving.Instance.GetItemNevedie(false);
 	    							StartCoroutine(Delay(item,time));
-	    							break;
+	    							yield break;
 	   						}
 	   					}
 	   					Playermuving.Instance._neverdie = false;
@@ -100,7 +100,7 @@ public class Showitemmanager : MonoBehaviour {
 	   					getiyem.transform.Find(item).GetChild(0).gameObject.GetComponent<Image>().enabled = false;
 	   				}
 	   				else {
-	   					get = false;
+	   					get[item] = false;
 	   				}
 	   				break;
 	   			case "bom":

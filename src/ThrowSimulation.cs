@@ -117,8 +117,8 @@ public class ThrowSimulation : MonoBehaviour {
 		}
 	}
 	void OnDestroy(){
-		Projectile.gameObject.SetActive(false);
-		bulletngam.gameObject.SetActive(false);
+		Destroy(Projectile.gameObject);
+		Destroy(bulletngam);
 	}
 	void Off(){
 		Projectile.gameObject.SetActive(false);

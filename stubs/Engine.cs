@@ -25,7 +25,7 @@ namespace UnityEngine
 		static int frames;
 
 		// What starts during a frame waits from the next one on, so a wait lasts its whole time.
-		class Routine { public MonoBehaviour owner; public IEnumerator body; public double left; public WWW www; public int frame = frames; }
+		class Routine { public MonoBehaviour owner; public IEnumerator body; public string name; public double left; public WWW www; public int frame = frames; }
 		class Delayed { public Object target; public string method; public double left; public int frame = frames; }
 
 		/// <summary>Destroys the whole scene and builds it anew.</summary>
@@ -117,12 +117,15 @@ namespace UnityEngine
 			return due.Where(d => !d.target.destroyed).ToList();
 		}
 
-		internal static void StartRoutine(MonoBehaviour owner, IEnumerator body)
+		internal static void StartRoutine(MonoBehaviour owner, IEnumerator body, string name = null)
 		{
-			var r = new Routine { owner = owner, body = body };
+			var r = new Routine { owner = owner, body = body, name = name };
 			routines.Add(r);
 			Resume(r);
 		}
+
+		/// <summary>Stops the owner's coroutines that were started by that method name.</summary>
+		internal static void StopRoutines(MonoBehaviour owner, string name) => routines.RemoveAll(r => r.owner == owner && r.name == name);
 
 		static void Resume(Routine r)
 		{
@@ -315,6 +318,8 @@ namespace UnityEngine
 	{
 		internal bool started;
 		public void StartCoroutine(IEnumerator routine) => Engine.StartRoutine(this, routine);
+		public void StartCoroutine(string methodName) => Engine.StartRoutine(this, (IEnumerator)GetType().GetMethod(methodName).Invoke(this, null), methodName);
+		public void StopCoroutine(string methodName) => Engine.StopRoutines(this, methodName);
 		public void Invoke(string methodName, float time) => Engine.Invoke(this, methodName, time);
 		public static void print(object message) => Debug.Log(message);
 	}

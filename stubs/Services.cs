@@ -15,7 +15,7 @@ namespace UnityEngine
 		public static float timeScale = 1;
 	}
 
-	public enum KeyCode { A, UpArrow, DownArrow, LeftArrow, RightArrow }
+	public enum KeyCode { Escape, UpArrow, DownArrow, LeftArrow, RightArrow }
 
 	/// <summary>Keys that the host presses and releases; down and up last one frame.</summary>
 	public static class Input

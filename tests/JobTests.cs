@@ -90,6 +90,10 @@ public class JobTests
 		var x = Player.x;
 		Run("hold UpArrow 0.5");
 		Assert.True(Player.x < x - 0.4f);
+		Find("Player/play3D").transform.eulerAngles = new Vector3(0, 89.9999f, 0);
+		x = Player.x;
+		Run("hold UpArrow 0.5");
+		Assert.True(Player.x > x + 0.4f);
 		var turret = Find("Player/turret").transform;
 		Find("aim").transform.position = turret.position + new Vector3(-3, 0, 0);
 		Engine.Step();
@@ -136,12 +140,15 @@ public class JobTests
 		Pick("item_Freeze");
 		Assert.True(ManaGer._itemFreeze);
 		var enemy = Find("emty1(Clone)").transform.position;
+		Wait(20);
+		Pick("item_Freeze");
 		Wait(39);
 		Assert.Equal(enemy, Find("emty1(Clone)").transform.position);
-		Wait(1.1f);
+		Wait(2);
 		Assert.False(ManaGer._itemFreeze);
-		Assert.Equal("2500", Text("Canvas/game/play/score"));
+		Assert.Equal("3000", Text("Canvas/game/play/score"));
 		Assert.Equal(0, Count("item_life(Clone)"));
+		Assert.Equal(Vector3.zero, Find("Canvas/popups").transform.position);
 	}
 
 	[Fact]
@@ -281,11 +288,11 @@ public class JobTests
 	{
 		New();
 		var animator = Find("Canvas").GetComponent<Animator>();
-		Run("key A");
+		Run("key Escape");
 		Assert.True(On("Canvas/escape/exitpanel") && animator.parameters.ContainsKey("exit"));
-		Run("key A");
+		Run("key Escape");
 		Assert.True(!On("Canvas/escape/exitpanel") && animator.parameters.ContainsKey("closeexit"));
-		Run("click Canvas/escape SetStyle 2", "key A");
+		Run("click Canvas/escape SetStyle 2", "key Escape");
 		Assert.True(animator.parameters.ContainsKey("closelistmenu"));
 		Host.quit = false;
 		Run("click Canvas ExitGame");

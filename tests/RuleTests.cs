@@ -106,6 +106,11 @@ public class RuleTests
 		Wait(3.5f);
 		Assert.False(On("Boss(Clone)/iron"));
 		Assert.Equal(1, Count("Boss(Clone)"));
+		Pick("item_upmybos");
+		Wait(30);
+		Pick("item_upmybos");
+		Wait(35);
+		Assert.True(On("Boss(Clone)/iron"));
 	}
 
 	[Fact]
