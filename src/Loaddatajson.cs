@@ -6,8 +6,6 @@ using System.Collections.Generic;
 using Alledor.MiniJSONlordavio;
 
 public class Loaddatajson : MonoBehaviour {
-	string _getdata;
-
 	public List<object> socorelist;
 	public GameObject showads;
 
@@ -48,11 +46,7 @@ public class Loaddatajson : MonoBehaviour {
 	}
 	void LoadJson() {
 		Listlinkgame.Clear();
-		var txtAsset = (TextAsset)Resources.Load("jsondata") as TextAsset;
-
-		_getdata = jsondata;
-
-		Dictionary<string, object> data = Json.Deserialize(_getdata) as Dictionary<string, object>;
+		Dictionary<string, object> data = Json.Deserialize(jsondata) as Dictionary<string, object>;
 		Dictionary<string, object> ImageList = (Dictionary<string, object>)data["moregame"];
 		Dictionary<string, object> Amount = (Dictionary<string, object>)data["amount"];
 		Dictionary<string, object> item1 = (Dictionary<string, object>)ImageList["1"];

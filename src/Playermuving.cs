@@ -173,7 +173,6 @@ public class Playermuving : MonoBehaviour {
             UImanager.Instance.UiMuving(_value);
 
 
-        int a = 0;
 
         switch (getview)
         {
@@ -216,7 +215,6 @@ public class Playermuving : MonoBehaviour {
                         // it back to true so the next press can rotate again.
                         if (isrotay)
                         {
-                            a = 1;
                             isrotay = false;
                         }
                         // Child 3 is turned to show the pressed direction, independent of the
@@ -330,12 +328,12 @@ public class Playermuving : MonoBehaviour {
                         if (_countbulls.Count < 1 && _timedelayshoot > 0.5f)
                         {
                               GameObject  shot
-                          = Instantiate(bullet, Gun.transform.position, transform.Find("play3D").gameObject.transform.rotation) as GameObject;
+                          = Instantiate(bullet, Gun.transform.position, transform.Find("play3D").gameObject.transform.rotation);
                             _countbulls.Add(shot);
                             _timedelayshoot = 0;
                             GameObject get
                                 = Instantiate(sungfect, px.transform.position,
-                                transform.Find("play3D").gameObject.transform.rotation) as GameObject;
+                                transform.Find("play3D").gameObject.transform.rotation);
                             Destroy(get, .5f);
 
                         }
@@ -346,15 +344,13 @@ public class Playermuving : MonoBehaviour {
                         {
                             GameObject   shot
                                 = Instantiate(bullet, Gun.transform.position,
-                                transform.Find("play3D").gameObject.transform.rotation)
-                                as GameObject;
+                                transform.Find("play3D").gameObject.transform.rotation);
                             _countbulls.Add(shot);
                             _timedelayshoot = 0;
 
                             GameObject get
                                = Instantiate(sungfect, px.transform.position
-                               , transform.Find("play3D").gameObject.transform.rotation)
-                               as GameObject;
+                               , transform.Find("play3D").gameObject.transform.rotation);
                             Destroy(get, .5f);
                         }
                     }

@@ -41,8 +41,8 @@ public class ThrowSimulation : MonoBehaviour {
 	void Start ()
 	{
 		Target =Playermuving.Instance.gameObject.transform;
-		bullet=Instantiate(danrada,transform.position,transform.rotation) as GameObject;
-		bulletngam=Instantiate(ngamrada,transform.position,transform.rotation) as GameObject;
+		bullet=Instantiate(danrada,transform.position,transform.rotation);
+		bulletngam=Instantiate(ngamrada,transform.position,transform.rotation);
 		Projectile = bullet.transform;
 		Projectile.gameObject.SetActive(false);
 			bulletngam.gameObject.SetActive(false);
@@ -57,7 +57,6 @@ public class ThrowSimulation : MonoBehaviour {
 	IEnumerator SimulateProjectile()
 	{
 		
-		Projectile.SetParent(null);
 		Projectile.SetParent(null);
 		Projectile.position = myTransform.position + new Vector3(0, 1.0f, 0);		
 		

@@ -13,7 +13,7 @@ public class UImanager : MonoBehaviour
 	/// <summary>
 	/// This field is separate from the local named add in DelayWinShowdatatxt.
 	/// </summary>
-	int @add=1;
+	int add=1;
 	public static UImanager Instance;
 	public GameObject _mainmenu;
 	public GameObject _sowmenusceen;
@@ -380,7 +380,6 @@ public class UImanager : MonoBehaviour
 	{
 		if(PlayerPrefs.GetInt("soundmanager") == 1)
 		{
-			GameObject _soundset=this.transform.GetChild(0).gameObject;
 			Soundmanger._pnensound=true;
 			
 			_soundseting.transform.GetChild(0).gameObject.SetActive(false);
@@ -399,7 +398,6 @@ public class UImanager : MonoBehaviour
 		// Exponential smoothing: each frame moves the average 10 percent toward the latest frame
 		// time, so the FPS readout does not jitter.
 		deltaTime += (Time.deltaTime - deltaTime) * 0.1f;
-		float msec = deltaTime * 1000.0f;
 		float fps = 1.0f / deltaTime;
 		fps=Mathf.Round(fps);
 		SHOW.text = "FPS : " + fps.ToString();

@@ -12,7 +12,7 @@ public class managercamera : MonoBehaviour {
 	}
 	
 	void EnableCamera(){
-		float ratio = (float) Screen.width / (float)Screen.height;
+		float ratio = (float) Screen.width / Screen.height;
 		// Rounding to two decimals lets the exact comparisons match, so 1920x1080 gives 1.78.
 		// Unlisted ratios get 3.34.
 		float real = Mathf.Round(ratio * 100f) / 100f;
