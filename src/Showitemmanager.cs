@@ -22,7 +22,7 @@ public class Showitemmanager : MonoBehaviour {
 	   					for(int i=0;i<delayloop;i++) {
 	   						getiyem.transform.Find(item).GetChild(0).gameObject.GetComponent<Image>().enabled = true;
 	   						ManaGer._itemFreeze = true;
-	   						yield return new WaitForSeconds(time/100);
+	   						yield return new WaitForSeconds(time/delayloop);
 	   						getiyem.transform.Find(item).GetChild(0).gameObject.GetComponent<Image>().fillAmount -= 0.01f;
 	   						if(get[item] == false) {
 	    							get[item] = true;
@@ -42,7 +42,7 @@ public class Showitemmanager : MonoBehaviour {
    					getiyem.transform.Find(item).GetChild(0).gameObject.GetComponent<Image>().fillAmount = 1;
    					getiyem.transform.Find(item).GetChild(0).gameObject.GetComponent<Image>().enabled = true;
    					for(int i=0;i<delayloop;i++) {
-   						yield return new WaitForSeconds(time/100);
+   						yield return new WaitForSeconds(time/delayloop);
    						getiyem.transform.Find(item).GetChild(0).gameObject.GetComponent<Image>().fillAmount -= 0.01f;
    					}
    					getiyem.transform.Find(item).GetChild(0).gameObject.GetComponent<Image>().enabled = false;
@@ -52,7 +52,7 @@ public class Showitemmanager : MonoBehaviour {
    					getiyem.transform.Find(item).GetChild(0).gameObject.GetComponent<Image>().enabled = true;
    					getiyem.transform.Find(item).GetChild(1).gameObject.GetComponent<Text>().text = Playermuving._star.ToString();
    					for(int i=0;i<delayloop;i++) {
-   						yield return new WaitForSeconds(time/100);
+   						yield return new WaitForSeconds(time/delayloop);
    						getiyem.transform.Find(item).GetChild(0).gameObject.GetComponent<Image>().fillAmount -= 0.01f;
    					}
 					getiyem.transform.Find(item).GetChild(0).gameObject.GetComponent<Image>().enabled = false;
@@ -63,7 +63,7 @@ public class Showitemmanager : MonoBehaviour {
 						getiyem.transform.Find(item).GetChild(0).gameObject.GetComponent<Image>().fillAmount = 1;
 	   					for(int i=0;i<delayloop;i++) {
 	   						getiyem.transform.Find(item).GetChild(0).gameObject.GetComponent<Image>().enabled = true;
-	   						yield return new WaitForSeconds(time/100);
+	   						yield return new WaitForSeconds(time/delayloop);
 	   						getiyem.transform.Find(item).GetChild(0).gameObject.GetComponent<Image>().fillAmount -= 0.01f;
 	   						if(get[item] == false) {
 	    							get[item] = true;
@@ -85,7 +85,7 @@ public class Showitemmanager : MonoBehaviour {
 	   						getiyem.transform.Find(item).GetChild(0).gameObject.GetComponent<Image>().enabled = true;
 	   						Playermuving.Instance._neverdie = true;
 	   						Playermuving.Instance.GetItemNevedie(true);
-	   						yield return new WaitForSeconds(time/100);
+	   						yield return new WaitForSeconds(time/delayloop);
 	   						getiyem.transform.Find(item).GetChild(0).gameObject.GetComponent<Image>().fillAmount -= 0.01f;
 	   						if(get[item] == false) {
 	    							get[item] = true;
@@ -107,7 +107,7 @@ public class Showitemmanager : MonoBehaviour {
 	   				getiyem.transform.Find(item).GetChild(0).gameObject.GetComponent<Image>().fillAmount = 1;
    					getiyem.transform.Find(item).GetChild(0).gameObject.GetComponent<Image>().enabled = true;
    					for(int i=0;i<delayloop;i++) {
-   						yield return new WaitForSeconds(time/100);
+   						yield return new WaitForSeconds(time/delayloop);
    						getiyem.transform.Find(item).GetChild(0).gameObject.GetComponent<Image>().fillAmount -= 0.01f;
    					}
    					getiyem.transform.Find(item).GetChild(0).gameObject.GetComponent<Image>().enabled = false;
