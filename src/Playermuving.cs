@@ -65,7 +65,7 @@ public class Playermuving : MonoBehaviour {
     public GameObject _muvingtaget;
 
     GameObject soundmuving;
-    Rigidbody rb2d;
+    Rigidbody rb;
 
     public GameObject Rotaygun;
     public Transform tagetlockat;
@@ -109,7 +109,7 @@ public class Playermuving : MonoBehaviour {
         soundmuving
             =
             Camera.main.gameObject.transform.GetChild(1).gameObject;
-        rb2d = 
+        rb = 
             gameObject.GetComponent<Rigidbody>();
          _star = 0;
          _life = 2;
@@ -126,7 +126,7 @@ public class Playermuving : MonoBehaviour {
     }
     public void PlayGame()
     {
-        StartCoroutine(DeLayAnimationNotDie(4,1.5f));
+        StartCoroutine(DelayAnimationNotDie(4,1.5f));
         transform.Find("play3D").gameObject.transform.eulerAngles
                = new Vector3(0, 0, 0);
         Camfolow.instance.Bostdie = false;
@@ -136,7 +136,7 @@ public class Playermuving : MonoBehaviour {
     /// Hides the vehicle for newstart seconds, then makes it movable and invulnerable for value
     /// more seconds; child 2 stays on for the whole span.
     /// </summary>
-    IEnumerator DeLayAnimationNotDie(float value,float newstart)
+    IEnumerator DelayAnimationNotDie(float value,float newstart)
     {
         _ismuving = false;
 
@@ -178,7 +178,7 @@ public class Playermuving : MonoBehaviour {
         {
             case Styleview.vew2d:
                 ismoving = true;
-                // Codes are 1 up, 2 down, 3 left, 4 right; InPutEditer and the UI buttons must use
+                // Codes are 1 up, 2 down, 3 left, 4 right; InputEditor and the UI buttons must use
                 // the same mapping, and unknown codes keep the previous direction.
                 switch (_value)
                 {
@@ -263,13 +263,13 @@ public class Playermuving : MonoBehaviour {
                 // The yaw read back from eulerAngles is 0 to 360 and may lie a hair off a whole
                 // degree, so it is rounded and 360 folded to 0; 270 is folded to -90 to match the
                 // left case.
-                int gy = (int)Mathf.Round(transform.Find("play3D").gameObject.transform.eulerAngles.y) % 360;
-                if (gy == 270)
+                int yaw = (int)Mathf.Round(transform.Find("play3D").gameObject.transform.eulerAngles.y) % 360;
+                if (yaw == 270)
                 {
-                    gy = -90;
+                    yaw = -90;
                 }
               
-                switch (gy)
+                switch (yaw)
                 {
                     case 0:
                         Stylemuve = Stylemuving.up;
@@ -331,10 +331,10 @@ public class Playermuving : MonoBehaviour {
                           = Instantiate(bullet, Gun.transform.position, transform.Find("play3D").gameObject.transform.rotation);
                             _countbulls.Add(shot);
                             _timedelayshoot = 0;
-                            GameObject get
+                            GameObject effect
                                 = Instantiate(sungfect, px.transform.position,
                                 transform.Find("play3D").gameObject.transform.rotation);
-                            Destroy(get, .5f);
+                            Destroy(effect, .5f);
 
                         }
                     }
@@ -348,10 +348,10 @@ public class Playermuving : MonoBehaviour {
                             _countbulls.Add(shot);
                             _timedelayshoot = 0;
 
-                            GameObject get
+                            GameObject effect
                                = Instantiate(sungfect, px.transform.position
                                , transform.Find("play3D").gameObject.transform.rotation);
-                            Destroy(get, .5f);
+                            Destroy(effect, .5f);
                         }
                     }
                 }
@@ -373,7 +373,7 @@ public class Playermuving : MonoBehaviour {
         // While GunPlayer.__stayemty is set the vehicle is held still regardless of input.
         if (GunPlayer.__stayemty)
         {
-            rb2d.velocity = Vector2.zero;
+            rb.velocity = Vector2.zero;
 
         }else
         if (ismoving)
@@ -381,19 +381,19 @@ public class Playermuving : MonoBehaviour {
             switch (Stylemuve)
             {
                 case Stylemuving.up:
-                    rb2d.velocity = new Vector3(0, 0, _speed);
+                    rb.velocity = new Vector3(0, 0, _speed);
                     break;
                 case Stylemuving.down:
-                    rb2d.velocity = new Vector3(0, 0, -_speed);
+                    rb.velocity = new Vector3(0, 0, -_speed);
                     break;
                 case Stylemuving.left:
-                    rb2d.velocity = new Vector3(-_speed, 0, 0);
+                    rb.velocity = new Vector3(-_speed, 0, 0);
                     break;
                 case Stylemuving.right:
-                    rb2d.velocity = new Vector3(_speed, 0, 0);
+                    rb.velocity = new Vector3(_speed, 0, 0);
                     break;
                 case Stylemuving.emtynull:
-                    rb2d.velocity = new Vector3(0, 0, 0);
+                    rb.velocity = new Vector3(0, 0, 0);
                     break;
                 default:
                     break;
@@ -401,7 +401,7 @@ public class Playermuving : MonoBehaviour {
         }
         else
         {
-            rb2d.velocity = Vector2.zero;
+            rb.velocity = Vector2.zero;
             delaytagetmuving = _timedelay_speedjumpplayer - .05f;
             // The respawn point is excluded so the freshly placed vehicle is not dragged back
             // toward a rounded cell; only an exact match skips the snap.
@@ -429,10 +429,10 @@ public class Playermuving : MonoBehaviour {
             _direction, 10 * Time.deltaTime);
 
 
-        InPutEditer();
+        InputEditor();
     }
 
-    private void InPutEditer()
+    private void InputEditor()
     {
         // Only one arrow is honoured per frame, in priority left, right, down, up; releasing any
         // arrow stops motion even if another is still held.
@@ -464,22 +464,22 @@ public class Playermuving : MonoBehaviour {
     }
 
 
-    bool calll = true;
+    bool candie = true;
     /// <summary>
-    /// ExitMuving runs first so even an invulnerable hit stops motion; calll blocks repeated deaths
-    /// until GettranformWendie resets it two seconds later.
+    /// ExitMuving runs first so even an invulnerable hit stops motion; candie, cleared here, blocks
+    /// repeated deaths until GettranformWendie sets it again two seconds later.
     /// </summary>
     public void Die()
     {
         ExitMuving();
         if (!_neverdie)
         {
-            if (calll)
+            if (candie)
             {
 
-                calll = false;
-                GameObject a= Instantiate(MakeEffctDie, transform.position, Quaternion.identity);
-                Destroy(a, 2);
+                candie = false;
+                GameObject effect= Instantiate(MakeEffctDie, transform.position, Quaternion.identity);
+                Destroy(effect, 2);
 
                 transform.Find("nap").gameObject.SetActive(false);
                   transform.Find("play3D").gameObject.SetActive(false);
@@ -495,7 +495,7 @@ public class Playermuving : MonoBehaviour {
         transform.Find("play3D").gameObject.transform.eulerAngles
                       = new Vector3(0, 0, 0);
         Showitemmanager.instance.Deleteallitem();
-        calll = true;
+        candie = true;
         die = false;
         transform.Find("nap").gameObject.SetActive(true);
 
@@ -514,7 +514,7 @@ public class Playermuving : MonoBehaviour {
             _life--;
             UImanager.Instance.GetTexLife(_life);
 
-            StartCoroutine(DeLayAnimationNotDie(5, 1.5f));
+            StartCoroutine(DelayAnimationNotDie(5, 1.5f));
 
             _muvingtaget.transform.position = new Vector2(2.281f, 0.12f);
 
@@ -531,9 +531,9 @@ public class Playermuving : MonoBehaviour {
         }
         _countbulls.Clear();
     }
-    public void GetItemNevedie(bool die)
+    public void GetItemNevedie(bool show)
     {
-        gameObject.transform.GetChild(7).gameObject.SetActive(die);
+        gameObject.transform.GetChild(7).gameObject.SetActive(show);
     }
 
     private void OnTriggerStay(Collider other)
@@ -679,7 +679,7 @@ public class Playermuving : MonoBehaviour {
         transform.GetChild(3).gameObject.transform.eulerAngles = new Vector3(0, 0, 0);
         StartCoroutine(DelayStarGeAnimation());
         UImanager.Instance.GetTexLife(_life);
-        StartCoroutine(DeLayAnimationNotDie(5, 1.5f));
+        StartCoroutine(DelayAnimationNotDie(5, 1.5f));
         transform.position = new Vector2(2.281f, 0.12f);
         _muvingtaget.transform.position = new Vector2(2.281f, 0.12f);
         transform.GetChild(0).gameObject.transform.eulerAngles = new Vector3(0, 0, 0);
