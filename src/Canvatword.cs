@@ -7,15 +7,15 @@ public class Canvatword : MonoBehaviour {
 	public static Canvatword Instance;
 	List<GameObject> showtext = new List<GameObject>();
 	public float scoreitem;
-	int value;
+	int next;
 	void Start () {
 		scoreitem = 0;
-		value = 0;
+		next = 0;
 		Instance = this;
-		foreach(Transform varane in transform.GetChild(0).gameObject.transform){  
+		foreach(Transform popup in transform.GetChild(0).gameObject.transform){  
 			
-			showtext.Add(varane.gameObject);
-			varane.gameObject.SetActive(false);
+			showtext.Add(popup.gameObject);
+			popup.gameObject.SetActive(false);
 		}
 	}
   public void ShowGame(Transform position,float _score){
@@ -24,15 +24,15 @@ public class Canvatword : MonoBehaviour {
   		}
   		UImanager.Instance.GettxtNowScore((int)_score);
   		UImanager.score+=(int)_score;
-  		showtext[value].transform.position = position.position;
-  		showtext[value].GetComponent<Text>().text = _score.ToString();
-  		StartCoroutine(DelayForHiDe(showtext[value]));
-  		value++;
-  		if(value >= showtext.Count){
-  			value = 0;
+  		showtext[next].transform.position = position.position;
+  		showtext[next].GetComponent<Text>().text = _score.ToString();
+  		StartCoroutine(DelayForHide(showtext[next]));
+  		next++;
+  		if(next >= showtext.Count){
+  			next = 0;
   		}
   }
-  IEnumerator DelayForHiDe(GameObject _object){
+  IEnumerator DelayForHide(GameObject _object){
   		_object.SetActive(true);
     		for(int i=0;i<25;i++){
     			yield return new WaitForSeconds(0.02f);

@@ -10,9 +10,9 @@ public class Loaddatajson : MonoBehaviour {
 	public GameObject showads;
 
 	string jsondata;
-	string urlimg;
+	string urllink;
 	string urlicon;
-	int valuechek;
+	int gamecount;
 	List<Listgame> Listlinkgame = new List<Listgame>();
 
 	void Start() {
@@ -20,9 +20,9 @@ public class Loaddatajson : MonoBehaviour {
 	}
 
 	public void ShowGameADS() {
-		int i = UnityEngine.Random.Range(0, valuechek);
+		int i = UnityEngine.Random.Range(0, gamecount);
 		showads.transform.Find("name").gameObject.GetComponent<Text>().text = Listlinkgame[i].Name;
-		urlimg = Listlinkgame[i].Link;
+		urllink = Listlinkgame[i].Link;
 		urlicon = Listlinkgame[i].Linkimg;
 		StartCoroutine(Getimage());
 	
@@ -38,7 +38,7 @@ public class Loaddatajson : MonoBehaviour {
 		}
 	}
 	public void ClicAds() {
-		Application.OpenURL(urlimg);
+		Application.OpenURL(urllink);
 	}
 	IEnumerator Getimage() {
 		WWW www = new WWW(urlicon);    
@@ -47,17 +47,17 @@ public class Loaddatajson : MonoBehaviour {
 	void LoadJson() {
 		Listlinkgame.Clear();
 		Dictionary<string, object> data = Json.Deserialize(jsondata) as Dictionary<string, object>;
-		Dictionary<string, object> ImageList = (Dictionary<string, object>)data["moregame"];
-		Dictionary<string, object> Amount = (Dictionary<string, object>)data["amount"];
-		Dictionary<string, object> item1 = (Dictionary<string, object>)ImageList["1"];
-		valuechek = int.Parse(Amount["number"].ToString())  ;
+		Dictionary<string, object> games = (Dictionary<string, object>)data["moregame"];
+		Dictionary<string, object> amount = (Dictionary<string, object>)data["amount"];
+		Dictionary<string, object> item1 = (Dictionary<string, object>)games["1"];
+		gamecount = int.Parse(amount["number"].ToString())  ;
 
-		for ( int i = 1; i <= valuechek; i++)
+		for ( int i = 1; i <= gamecount; i++)
 		{
 			
-			Dictionary<string, object> dataexsept = (Dictionary<string, object>)ImageList[i.ToString()];
-			Listgame Player = new Listgame(dataexsept["name"].ToString(), dataexsept["link"].ToString(), dataexsept["icon"].ToString());
-			Listlinkgame.Add(Player);
+			Dictionary<string, object> entry = (Dictionary<string, object>)games[i.ToString()];
+			Listgame game = new Listgame(entry["name"].ToString(), entry["link"].ToString(), entry["icon"].ToString());
+			Listlinkgame.Add(game);
 		}
 		Invoke("ShowGameADS", 1f);
 	}

@@ -34,7 +34,7 @@ public class ManaGer : MonoBehaviour {
 	List<float> _lisposition = new List<float>();
 
 	float valuecheck = 0.12f;
-	float _chekwhow;
+	float _timeforcreateemty;
 
 	public GameObject _bettent;
 
@@ -138,9 +138,9 @@ public class ManaGer : MonoBehaviour {
 	void Update(){
 		if(_isplay) {
 			if(_emtyinsceen.Count < 4) {
-				_chekwhow += Time.deltaTime;
-				if(_chekwhow>=_delayforcreateemty){
-					_chekwhow = 0;
+				_timeforcreateemty += Time.deltaTime;
+				if(_timeforcreateemty>=_delayforcreateemty){
+					_timeforcreateemty = 0;
 					if(_countemty >0){
 						_countemty--;
 						UImanager.Instance.Disnable(_countemty);
@@ -168,10 +168,10 @@ public class ManaGer : MonoBehaviour {
 			int rdnumitem = Random.Range(0,allitem.Count);
 			_bettent = allitem[rdnumitem];
 			listgameitem.Add(Instantiate(_bettent, new Vector3(_xposition,0,_yposition), transform.rotation));
-			StartCoroutine(DelayDistroiitemone(listgameitem[listgameitem.Count -1]));
+			StartCoroutine(DelayDestroyitem(listgameitem[listgameitem.Count -1]));
 	}
 
-	IEnumerator DelayDistroiitemone(GameObject _object){
+	IEnumerator DelayDestroyitem(GameObject _object){
 		yield return new WaitForSeconds(20);
 		listgameitem.Remove(_object);
 		Destroy(_object);

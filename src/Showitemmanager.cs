@@ -5,7 +5,7 @@ using UnityEngine.UI;
 public class Showitemmanager : MonoBehaviour {
 	public GameObject getiyem;
 	public static Showitemmanager instance;
-	Dictionary<string,bool> get = new Dictionary<string,bool>{{"time",true},{"upbost",true},{"bv",true}};
+	Dictionary<string,bool> current = new Dictionary<string,bool>{{"time",true},{"upbost",true},{"bv",true}};
 	void Start () {
 		instance = this;
 	}
@@ -24,8 +24,8 @@ public class Showitemmanager : MonoBehaviour {
 	   						ManaGer._itemFreeze = true;
 	   						yield return new WaitForSeconds(time/delayloop);
 	   						getiyem.transform.Find(item).GetChild(0).gameObject.GetComponent<Image>().fillAmount -= 0.01f;
-	   						if(get[item] == false) {
-	    							get[item] = true;
+	   						if(current[item] == false) {
+	    							current[item] = true;
 	    							ManaGer._itemFreeze = false;
 	    							StartCoroutine(Delay(item,time));
 	    							yield break;
@@ -35,7 +35,7 @@ public class Showitemmanager : MonoBehaviour {
 	   					getiyem.transform.Find(item).GetChild(0).gameObject.GetComponent<Image>().enabled = false;
 	   				}
 	   				else {
-	   					get[item] = false;
+	   					current[item] = false;
 	   				}
    					break;
    				case "add":
@@ -65,8 +65,8 @@ public class Showitemmanager : MonoBehaviour {
 	   						getiyem.transform.Find(item).GetChild(0).gameObject.GetComponent<Image>().enabled = true;
 	   						yield return new WaitForSeconds(time/delayloop);
 	   						getiyem.transform.Find(item).GetChild(0).gameObject.GetComponent<Image>().fillAmount -= 0.01f;
-	   						if(get[item] == false) {
-	    							get[item] = true;
+	   						if(current[item] == false) {
+	    							current[item] = true;
 	    							ManaGer.Instance.bosst = false;
 	    							StartCoroutine(Delay(item,time));
 	    							yield break;
@@ -75,7 +75,7 @@ public class Showitemmanager : MonoBehaviour {
 	   					getiyem.transform.Find(item).GetChild(0).gameObject.GetComponent<Image>().enabled = false;
 	   				}
 	   				else {
-	   					get[item] = false;
+	   					current[item] = false;
 	   				}
 	   				break;
 				case "bv":
@@ -87,8 +87,8 @@ public class Showitemmanager : MonoBehaviour {
 	   						Playermuving.Instance.GetItemNevedie(true);
 	   						yield return new WaitForSeconds(time/delayloop);
 	   						getiyem.transform.Find(item).GetChild(0).gameObject.GetComponent<Image>().fillAmount -= 0.01f;
-	   						if(get[item] == false) {
-	    							get[item] = true;
+	   						if(current[item] == false) {
+	    							current[item] = true;
 	    							Playermuving.Instance._neverdie = false;
 	    							Playermuving.Instance.GetItemNevedie(false);
 	    							StartCoroutine(Delay(item,time));
@@ -100,7 +100,7 @@ public class Showitemmanager : MonoBehaviour {
 	   					getiyem.transform.Find(item).GetChild(0).gameObject.GetComponent<Image>().enabled = false;
 	   				}
 	   				else {
-	   					get[item] = false;
+	   					current[item] = false;
 	   				}
 	   				break;
 	   			case "bom":
@@ -124,10 +124,10 @@ public class Showitemmanager : MonoBehaviour {
    		yield return 0;
    }
    public void Deleteallitem() {
-   	foreach(Transform vararyam in getiyem.transform){
-   		vararyam.GetChild(0).gameObject.GetComponent<Image>().enabled = false;
-   		if(vararyam.name == "star") {
-   			vararyam.GetChild(1).gameObject.GetComponent<Text>().text = "0";
+   	foreach(Transform child in getiyem.transform){
+   		child.GetChild(0).gameObject.GetComponent<Image>().enabled = false;
+   		if(child.name == "star") {
+   			child.GetChild(1).gameObject.GetComponent<Text>().text = "0";
    		}
    	}
    }

@@ -10,7 +10,7 @@ public class Soundmanger : MonoBehaviour {
 	public static bool _pnensound;
 	public static Soundmanger Instance;
 	public List<GameObject> lissound =new List<GameObject>();
-	private int _valueget;
+	private int _next;
 	// Use this for initialization
 	void Start () {
 		Instance=this;
@@ -40,26 +40,25 @@ public class Soundmanger : MonoBehaviour {
 	/// entry.
 	/// </summary>
 	public void GetSoundBullet(){
-		StartCoroutine(SoundBullet(_valueget));
-		_valueget++;
-		if(_valueget==lissound.Count){
-			_valueget=0;
+		StartCoroutine(SoundBullet(_next));
+		_next++;
+		if(_next==lissound.Count){
+			_next=0;
 		}
 		
 	}
 
 	/// <summary>
-	/// The parameter shadows the field, so the coroutine keeps the index it started with even after
-	/// the field advances.
+	/// The coroutine keeps the index it was given even after the field advances.
 	/// </summary>
-	public IEnumerator SoundBullet(int _valueget){
-		lissound[_valueget].SetActive(true);
+	public IEnumerator SoundBullet(int index){
+		lissound[index].SetActive(true);
 
 		if(_pnensound){
-			lissound[_valueget].GetComponent<AudioSource>().Play();
+			lissound[index].GetComponent<AudioSource>().Play();
 		}
 		yield return new WaitForSeconds(1f);
-		lissound[_valueget].SetActive(false);
+		lissound[index].SetActive(false);
 	}
 	public void PlaysowWin(){
 		if(_pnensound){

@@ -18,7 +18,7 @@ public class ThrowSimulation : MonoBehaviour {
 	private GameObject bulletngam;
 	public GameObject rada;
 	private float time=0;
-	private float ran1;
+	private float nextthrow;
 	private float ran2;
 	void Awake()
 	{
@@ -29,9 +29,9 @@ public class ThrowSimulation : MonoBehaviour {
 		rada.transform.Rotate(0,150*Time.deltaTime,0);
 		if(ManaGer._isplay ){
 			time +=Time.deltaTime;
-			// ran1 starts at 0, so the first throw happens on the first frame of play; later gaps
-			// come from Call.
-			if(time>=ran1){
+			// nextthrow starts at 0, so the first throw happens on the first frame of play; later
+			// gaps come from Call.
+			if(time>=nextthrow){
 				Call();
 				time=0;
 			}
@@ -50,7 +50,7 @@ public class ThrowSimulation : MonoBehaviour {
 	void Call (){
 		// The int overload of Random.Range excludes the upper bound, so the gap is a whole number
 		// of seconds from 7 to 13.
-		ran1 =Random.Range(7,14);
+		nextthrow =Random.Range(7,14);
 		StartCoroutine(SimulateProjectile());
 	}
 

@@ -96,10 +96,10 @@ public class UImanager : MonoBehaviour
 		}
 		print(texlv.text);
 		// texlv must hold an integer stage number, or int.Parse throws.
-		int a=int.Parse(texlv.text);
-		a++;
+		int stage=int.Parse(texlv.text);
+		stage++;
 		
-		texlv.text=a.ToString();
+		texlv.text=stage.ToString();
 		
 		PlayMenu(texlv);
 		GoogleMobileAdsDemoScript.instance.ShowBanner();
@@ -125,19 +125,19 @@ public class UImanager : MonoBehaviour
 		LoadSoundseting(_soundsetting);
 		texlvstate.text="STATE "+lv.text;
 		texlv.text=lv.text;
-		int a=int.Parse(lv.text);
+		int stage=int.Parse(lv.text);
 		// dataopenlv is the highest unlocked stage number, counted from 1.
-		if(a<=PlayerPrefs.GetInt("dataopenlv")){
+		if(stage<=PlayerPrefs.GetInt("dataopenlv")){
 			Camfolow.instance.getoaint();
 			GoogleMobileAdsDemoScript.instance.HideBanner();
 			GetComponent<Animator>().SetInteger("star",0);
 			GetComponent<Animator>().SetBool("newbest",false);
 			aniamtionshowbestcoin.SetActive(false);
 			GetComponent<Animator>().SetTrigger("play");
-			select=a;
+			select=stage;
 			
-			ManaGer.Instance.PlayAgain(a);
-			Loaddatalv.Instance.LaychuName(a);
+			ManaGer.Instance.PlayAgain(stage);
+			Loaddatalv.Instance.LaychuName(stage);
 			_txtlost.gameObject.SetActive(false);
 			_mainmenu.gameObject.SetActive(false);
 			_sowmenusceen.gameObject.SetActive(true);
@@ -323,20 +323,20 @@ public class UImanager : MonoBehaviour
 	/// Each call flips the pause state; child 0 and 3 show while paused, 1 and 2 while playing, and
 	/// time is frozen while paused.
 	/// </summary>
-	public void Pause(GameObject make){
+	public void Pause(GameObject button){
 		
 		pause=!pause;
 		if(pause){
-			make.transform.GetChild(0).gameObject.SetActive(true);
-			make.transform.GetChild(1).gameObject.SetActive(false);
-			make.transform.GetChild(2).gameObject.SetActive(false);
-			make.transform.GetChild(3).gameObject.SetActive(true);
+			button.transform.GetChild(0).gameObject.SetActive(true);
+			button.transform.GetChild(1).gameObject.SetActive(false);
+			button.transform.GetChild(2).gameObject.SetActive(false);
+			button.transform.GetChild(3).gameObject.SetActive(true);
 			Time.timeScale=0;
 		}else{
-			make.transform.GetChild(0).gameObject.SetActive(false);
-			make.transform.GetChild(1).gameObject.SetActive(true);
-			make.transform.GetChild(2).gameObject.SetActive(true);
-			make.transform.GetChild(3).gameObject.SetActive(false);
+			button.transform.GetChild(0).gameObject.SetActive(false);
+			button.transform.GetChild(1).gameObject.SetActive(true);
+			button.transform.GetChild(2).gameObject.SetActive(true);
+			button.transform.GetChild(3).gameObject.SetActive(false);
 			Time.timeScale=1;
 		}
 	}
@@ -462,16 +462,16 @@ public class UImanager : MonoBehaviour
 				listmenu.Add(j.gameObject);
 			}
 		}
-		Color _c=new Color();
-		_c.r=1;
-		_c.g=1;
-		_c.b=0;
-		_c.a=1;
-		Color _cL=new Color();
-		_cL.r=1;
-		_cL.g=1;
-		_cL.b=1;
-		_cL.a=1;
+		Color yellow=new Color();
+		yellow.r=1;
+		yellow.g=1;
+		yellow.b=0;
+		yellow.a=1;
+		Color white=new Color();
+		white.r=1;
+		white.g=1;
+		white.b=1;
+		white.a=1;
 		
 		for(int i=0;i<listmenu.Count;i++){
 			
@@ -480,10 +480,10 @@ public class UImanager : MonoBehaviour
 			if(i<PlayerPrefs.GetInt("dataopenlv")){
 				listmenu[i].gameObject.transform.GetChild(1).gameObject.SetActive(false);//lock
 				listmenu[i].gameObject.transform.GetChild(0).gameObject.SetActive(true);//play
-				listmenu[i].gameObject.transform.GetChild(3).gameObject.GetComponent<Text>().color=_c;
+				listmenu[i].gameObject.transform.GetChild(3).gameObject.GetComponent<Text>().color=yellow;
 				
 			}else{
-				listmenu[i].gameObject.transform.GetChild(3).gameObject.GetComponent<Text>().color=_cL;
+				listmenu[i].gameObject.transform.GetChild(3).gameObject.GetComponent<Text>().color=white;
 				listmenu[i].gameObject.transform.GetChild(0).gameObject.SetActive(false);
 				listmenu[i].gameObject.transform.GetChild(1).gameObject.SetActive(true);
 				listmenu[i].gameObject.transform.GetChild(2).gameObject.SetActive(false);

@@ -8,12 +8,12 @@ public class UImanagerinput : MonoBehaviour
 
     GameObject instan;
     float child;
-    bool alow;
+    bool allow;
     public int _valuecheck;
-    float deta = .015f;
+    float delta = .015f;
     void Start()
     {
-        alow = true;
+        allow = true;
     }
     public void GetObject(GameObject _object)
     {
@@ -22,42 +22,42 @@ public class UImanagerinput : MonoBehaviour
     }
 
     /// <summary>
-    /// alow stops overlapping pulses; over 20 physics steps the scale shrinks by 0.015 for 10
+    /// allow stops overlapping pulses; over 20 physics steps the scale shrinks by 0.015 for 10
     /// steps, skips step 10 and grows for 9, then the saved scale is restored exactly.
     /// </summary>
-    IEnumerator DelayObject(GameObject make)
+    IEnumerator DelayObject(GameObject target)
     {
-        if (alow == true)
+        if (allow == true)
         {
-            alow = false;
+            allow = false;
             if (Soundmanger._pnensound) {
                 Camera.main.gameObject.transform.GetChild(11).gameObject.GetComponent<AudioSource>().Play();
             }
-            Vector3 data = make.transform.localScale;
+            Vector3 scale = target.transform.localScale;
             for (int i = 0; i < 20; i++)
             {
                 yield return new WaitForFixedUpdate();
                 if (i < 10)
                 {
-                    make.transform.localScale -= new Vector3(deta, deta, deta);
+                    target.transform.localScale -= new Vector3(delta, delta, delta);
                 }
                 if (i > 10)
                 {
-                    make.transform.localScale += new Vector3(deta, deta, deta);
+                    target.transform.localScale += new Vector3(delta, delta, delta);
 
                 }
             }
-            make.transform.localScale = data;
-            alow = true;
+            target.transform.localScale = scale;
+            allow = true;
         }
     }
     /// <summary>
     /// Stores the chosen style; OurtCheck clears it to 0.
     /// </summary>
-    public void GetStyle(int _valuecchecksryle)
+    public void GetStyle(int style)
     {
         
-        _valuecheck = _valuecchecksryle;
+        _valuecheck = style;
     }
     void OurtCheck() {
         _valuecheck = 0;
@@ -74,8 +74,8 @@ public class UImanagerinput : MonoBehaviour
     /// <summary>
     /// Opens the given address with the platform's default handler.
     /// </summary>
-    public void OpenRating(string ulr)
+    public void OpenRating(string url)
     {
-        Application.OpenURL(ulr);
+        Application.OpenURL(url);
     }
 }
